@@ -1,0 +1,60 @@
+namespace ZalraDor.Converters
+{
+    using System;
+    using System.Globalization;
+    using System.Windows;
+    using System.Windows.Data;
+
+    using ZalraDor.Presenters;
+
+    /// <summary>
+    /// The activation button's visible state converter, based on view state's inner.
+    /// </summary>
+    public sealed class ActivationStateToVisibilityConverter : IValueConverter
+    {
+        #region Public methods
+
+        /// <summary>
+        /// Converts the activation state to the button's visibility.
+        /// </summary>
+        /// <param name="value">The value to convert, it's the item's activation state.</param>
+        /// <param name="targetType">The target type - Visibility.</param>
+        /// <param name="parameter">Not used converter parameter.</param>
+        /// <param name="culture">The current culture.</param>
+        /// <returns>If the item is being activated - hides button, else - visible.</returns>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Unboxing needs a boxed ActivationStates. A null throws NullReferenceException, and
+            // any other type throws InvalidCastException.
+            ActivationStates activationState = (ActivationStates)value;
+
+            // Hidden rather than Collapsed keeps the button's layout space during activation, so
+            // neighbouring elements do not shift when it disappears and comes back.
+            switch (activationState)
+            {
+                case ActivationStates.Activation:
+                    return Visibility.Hidden;
+                // Every state other than Activation shows the button, including any added later.
+                default:
+                    return Visibility.Visible;
+            }
+
+        }
+
+        /// <summary>
+        /// Not supported.
+        /// </summary>
+        /// <param name="value">This value will never be converted.</param>
+        /// <param name="targetType">none</param>
+        /// <param name="parameter">none</param>
+        /// <param name="culture">none</param>
+        /// <returns>none</returns>
+        public object ConvertBack(Object value, Type targetType, Object parameter, CultureInfo culture)
+        {
+            // Bindings using this converter must be one-way, because a write-back throws.
+            throw new NotSupportedException();
+        }
+
+        #endregion
+    }
+}
