@@ -9,7 +9,6 @@ using Common.Core;
 using Common.UI.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
-using Common.WinInterop;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 

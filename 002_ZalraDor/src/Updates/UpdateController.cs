@@ -111,9 +111,9 @@ namespace ZalraDor.Updates
         {
             try
             {
-                if (File.Exists(_mainUpdateInstaller.FileNameToSave))
+                if (File.Exists(Path.Combine(_mainUpdateInstaller.PathToSave, _mainUpdateInstaller.FileNameToSave)))
                 {
-                    File.Delete(_mainUpdateInstaller.FileNameToSave);
+                    File.Delete(Path.Combine(_mainUpdateInstaller.PathToSave, _mainUpdateInstaller.FileNameToSave));
                 }
             }
             catch { }
@@ -123,9 +123,9 @@ namespace ZalraDor.Updates
         {
             try
             {
-                if (File.Exists(_mainUpdateInstaller.FileNameToSave))
+                if (File.Exists(Path.Combine(_mainUpdateInstaller.PathToSave, _mainUpdateInstaller.FileNameToSave)))
                 {
-                    File.Delete(_mainUpdateInstaller.FileNameToSave);
+                    File.Delete(Path.Combine(_mainUpdateInstaller.PathToSave, _mainUpdateInstaller.FileNameToSave));
                 }
             }
             catch { }
