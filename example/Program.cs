@@ -1,5 +1,9 @@
+using AMDeviceLib.Media;
+using App;
+using App.Holders;
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Common.Core;
 using ZalraDor.Updates;
@@ -8,13 +12,46 @@ namespace Example
 {
     /// <summary>
     /// Does the host's part for the program's jobs. Started by example/run, which points windir
-    /// and http_proxy at this machine.
+    /// and http_proxy at this machine: example/run [DEVICE-FOLDER FILE...]
     /// </summary>
     public static class Program
     {
         public static int Main(string[] args)
         {
-            return CheckForUpdate() ? 0 : 1;
+            bool synced = args.Length == 0 || SyncMedia(args[0], args.Skip(1).ToArray());
+            return CheckForUpdate() && synced ? 0 : 1;
+        }
+
+        /// <summary>
+        /// Opens the device's media library, queues the files, syncs, and prints each section with
+        /// its tracks and device paths.
+        /// </summary>
+        private static bool SyncMedia(string device, string[] files)
+        {
+            DeviceConnection connection = new DeviceConnection(device);
+            MediaSyncSession session = MediaSync.Open(connection);
+            session.TrackAdded += (sender, track) => Console.WriteLine("added " + track.DevicePath);
+            session.TrackChanged += (sender, track, success) => Console.WriteLine((success ? "changed " : "failed ") + track.DevicePath);
+            foreach (string file in files)
+            {
+                TrackInfo info = new TrackInfo();
+                info.Title = Path.GetFileNameWithoutExtension(file);
+                info.Extension = Path.GetExtension(file);
+                info.Kind = TracksSectionType.Audio;
+                info.DateAdded = DateTime.Now;
+                session.Add(file, info);
+            }
+            bool synced = session.RunSync(connection, new SyncProgress());
+            Console.WriteLine(synced ? "synced" : "sync failed");
+            foreach (TrackSection section in session.Sections)
+            {
+                Console.WriteLine(section.Name + ": " + section.Items.Count);
+                foreach (ITrack track in section.Items)
+                {
+                    Console.WriteLine("  " + (track.PendingAdd ? "(pending add)" : track.IndexEntry.Info.Title) + " -> " + track.DevicePath);
+                }
+            }
+            return synced;
         }
 
         /// <summary>
