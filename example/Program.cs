@@ -65,22 +65,27 @@ namespace Example
             updates.UpdateReady += (sender, e) => ready = true;
             updates.Check();
             string saved = Path.Combine(ApplicationEnvironmet.WindowsTemporaryPath.FullName, "ZalraDorUpdate.exe");
-            for (int i = 0; i < 100 && !File.Exists(saved); i++)
-            {
-                Thread.Sleep(100);
-            }
+            WaitForFile(saved);
             updates.Check();
             Console.WriteLine(ready ? "update ready: " + saved : "no update");
             if (ready)
             {
                 updates.InstallUpdate();
-                for (int i = 0; i < 100 && !File.Exists(saved + ".ran"); i++)
-                {
-                    Thread.Sleep(100);
-                }
-                Console.WriteLine(File.Exists(saved + ".ran") ? "update started: " + File.ReadAllText(saved + ".ran") : "update did not start");
+                Console.WriteLine(WaitForFile(saved + ".ran") ? "update started: " + File.ReadAllText(saved + ".ran") : "update did not start");
             }
             return ready;
+        }
+
+        /// <summary>
+        /// Waits up to ten seconds for the file, and says whether it is there.
+        /// </summary>
+        private static bool WaitForFile(string path)
+        {
+            for (int i = 0; i < 100 && !File.Exists(path); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return File.Exists(path);
         }
     }
 }

@@ -94,6 +94,7 @@ namespace AMDeviceLib.Media
 	/// </summary>
 	public sealed class MediaLibraryDatabase : IRecordProvider
 	{
+		private static DataContractSerializer serializer = new DataContractSerializer(typeof(Dictionary<long, IEntryCatalog>));
 		private DeviceConnection connection;
 		private Dictionary<long, IEntryCatalog> library;
 
@@ -118,7 +119,7 @@ namespace AMDeviceLib.Media
 			}
 			using (FileStream stream = File.OpenRead(LibraryPath))
 			{
-				return (Dictionary<long, IEntryCatalog>)new DataContractSerializer(typeof(Dictionary<long, IEntryCatalog>)).ReadObject(stream);
+				return (Dictionary<long, IEntryCatalog>)serializer.ReadObject(stream);
 			}
 		}
 
@@ -190,7 +191,7 @@ namespace AMDeviceLib.Media
 		{
 			using (FileStream stream = File.Create(LibraryPath))
 			{
-				new DataContractSerializer(typeof(Dictionary<long, IEntryCatalog>)).WriteObject(stream, library);
+				serializer.WriteObject(stream, library);
 			}
 			return true;
 		}
