@@ -137,6 +137,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FileRemovedWhileItsAddIsQueuedInASyncNeverReachesTheDevice()
+		{
+			MediaSyncSession session = Open();
+			ITrack queued = session.Add(File("queued"), Info("queued", TracksSectionType.Audio));
+			ITrack dropped = session.Add(File("dropped"), Info("dropped", TracksSectionType.Audio));
+			dropped.Remove();
+			// Asked once the first pass has queued the add, so the next pass of this sync takes it.
+			dropped.TrackChanged += (track, success) => queued.Remove();
+			Assert.True(Sync(session));
+			Assert.Equal(new[] { "changed " + dropped.GetHashCode(), "failed " + queued.GetHashCode(), "changed " + queued.GetHashCode() }, events);
+			Assert.Empty(session.Items);
+			Assert.Empty(Open().Items);
+		}
+
+		[Fact]
 		public void FileThatCannotBePlacedIsAFailedAddWhileTheOthersSucceed()
 		{
 			MediaSyncSession session = Open();

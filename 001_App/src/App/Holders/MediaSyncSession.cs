@@ -400,8 +400,20 @@ namespace App.Holders
 							}
 							else
 							{
+								// A queued add goes with the track, so it never reaches the device.
+								if (existing != null)
+								{
+									records.Remove(existing);
+									List<Dictionary<string, object>> queued;
+									if (commands.TryGetValue(existing.Kind, out queued))
+									{
+										queued.Remove(existing.Command);
+									}
+								}
 								track.CompleteRemove(true);
 								Unsubscribe(track);
+								// The track left the list being walked, so the next one now stands at i.
+								i--;
 							}
 						}
 					}
