@@ -4,6 +4,8 @@ using App.Holders;
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using Common.Core;
 using ZalraDor.Updates;
@@ -11,8 +13,8 @@ using ZalraDor.Updates;
 namespace Example
 {
     /// <summary>
-    /// Does the host's part for the program's jobs. Started by example/run, which points windir
-    /// and http_proxy at this machine: example/run [DEVICE-FOLDER FILE...]
+    /// Does the host's part for the program's jobs. Started by example/run, which points windir,
+    /// http_proxy and UPDATE_SERVER_CERT at this machine: example/run [DEVICE-FOLDER FILE...]
     /// </summary>
     public static class Program
     {
@@ -60,6 +62,9 @@ namespace Example
         /// </summary>
         private static bool CheckForUpdate()
         {
+            // This machine trusts the update-server stand-in's certificate, as it would the real server's.
+            string trusted = new X509Certificate(Environment.GetEnvironmentVariable("UPDATE_SERVER_CERT")).GetCertHashString();
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => certificate.GetCertHashString() == trusted;
             UpdateController updates = UpdateController.Current;
             bool ready = false;
             updates.UpdateReady += (sender, e) => ready = true;

@@ -39,6 +39,9 @@ namespace Tests
         {
             server = new UpdateServer.UpdateServer(version, file);
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", server.Start(0));
+            // This machine trusts the stand-in's certificate, as it would the real server's.
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) =>
+                certificate.GetCertHashString() == UpdateServer.UpdateServer.Certificate.GetCertHashString();
         }
 
         /// <summary>

@@ -144,7 +144,7 @@ namespace ZalraDor.Updates
                     {
                         FileVersionInfo info = FileVersionInfo.GetVersionInfo(tmpchk);
                         _checkedUpdateVersion = new Version(info.FileVersion);
-                        if (_checkedUpdateVersion == ZalraDorUpdateChecker.CurrentProgramVersion)
+                        if (_checkedUpdateVersion <= ZalraDorUpdateChecker.CurrentProgramVersion)
                         {
                             try
                             {

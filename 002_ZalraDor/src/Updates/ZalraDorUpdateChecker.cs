@@ -8,12 +8,12 @@ namespace ZalraDor.Updates
     {
         public override string CheckUpdateString
         {
-            get { return @"http://vendor.example/files/utilities/iphonering_win/check_update"; }
+            get { return @"https://vendor.example/files/utilities/iphonering_win/check_update"; }
         }
 
         public override string CheckBetaUpdateString
         {
-            get { return @"http://wp8-app-update.vendor.example/files/utilities/ios_ringtone_developers_update/check_beta_update"; }
+            get { return @"https://wp8-app-update.vendor.example/files/utilities/ios_ringtone_developers_update/check_beta_update"; }
         }
 
         private static readonly Version _currentProgramVersion = Assembly.GetExecutingAssembly().GetName().Version;

@@ -27,7 +27,9 @@ namespace ZalraDor.Updates
 
         public override void InstallSoftware(string path)
         {
-            Process updateProcess = Process.Start(path, "/SILENT");
+            using (Process updateProcess = Process.Start(path, "/SILENT"))
+            {
+            }
         }
 
         public override PublicKeyProvider PublicKey
