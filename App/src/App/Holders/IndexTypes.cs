@@ -1,6 +1,5 @@
 namespace App.Holders {
 
-    #region T
     internal interface IRecordProvider {
         System.Collections.Generic.Dictionary<long, IEntryCatalog> GetRecords();
     }
@@ -32,5 +31,4 @@ namespace App.Holders {
 
         CacheSummary GetSummary();
     }
-    #endregion
 }
