@@ -23,11 +23,11 @@ namespace ZalraDor.Converters
         {
             // The value must be a boxed bool. A null throws NullReferenceException, and any other
             // type throws InvalidCastException.
-            bool success = (bool)value;
+            bool isActive = (bool)value;
 
             // True takes the first colour. The result is a colour string rather than a Brush or
             // Color, so the bound property has to accept or convert a string.
-            return success ? "#434648" : "#5A5A5A";
+            return isActive ? "#434648" : "#5A5A5A";
         }
 
         /// <summary>

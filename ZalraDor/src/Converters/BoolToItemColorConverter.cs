@@ -23,11 +23,11 @@ namespace ZalraDor.Converters
         {
             // The value must be a boxed bool. A null throws NullReferenceException, and any other
             // type throws InvalidCastException.
-            bool success = (bool)value;
+            bool isActive = (bool)value;
 
             // True takes the first colour. Both strings use the #AARRGGBB form with alpha FF,
             // which is fully opaque, and they are returned as strings rather than brushes.
-            return success ? "#FF0CB0E8" : "#FFFFDC00";
+            return isActive ? "#FF0CB0E8" : "#FFFFDC00";
         }
 
         /// <summary>

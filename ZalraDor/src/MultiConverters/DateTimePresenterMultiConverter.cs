@@ -13,8 +13,8 @@ namespace ZalraDor.MultiConverters
             bool CheckStatus = (bool)values[1];
             if (CheckStatus == false)
             {
-                DateTime start = dt.ToLocalTime();
-                return start.ToString();
+                DateTime localTime = dt.ToLocalTime();
+                return localTime.ToString();
             }
             else
             {

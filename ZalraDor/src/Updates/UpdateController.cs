@@ -9,7 +9,7 @@ namespace ZalraDor.Updates
 {
     public sealed class UpdateController
     {
-        private const string _reenter = "ZalraDorUpdate.exe";
+        private const string _updateFileName = "ZalraDorUpdate.exe";
 
         private static UpdateController _current = null;
         public static UpdateController Current
@@ -94,7 +94,7 @@ namespace ZalraDor.Updates
                     DirectoryInfo dir = ApplicationEnvironmet.WindowsTemporaryPath;
                     if (dir != null)
                     {
-                        string path = Path.Combine(dir.FullName, _reenter);
+                        string path = Path.Combine(dir.FullName, _updateFileName);
                         if (File.Exists(path))
                         {
                             File.Delete(path);
@@ -136,19 +136,19 @@ namespace ZalraDor.Updates
             DirectoryInfo dir = ApplicationEnvironmet.WindowsTemporaryPath;
             if (dir != null)
             {
-                string tmpchk = Path.Combine(dir.FullName, _reenter);
-                if (File.Exists(tmpchk))
+                string updatePath = Path.Combine(dir.FullName, _updateFileName);
+                if (File.Exists(updatePath))
                 {
-                    _newVersionPath = tmpchk;
+                    _newVersionPath = updatePath;
                     try
                     {
-                        FileVersionInfo info = FileVersionInfo.GetVersionInfo(tmpchk);
+                        FileVersionInfo info = FileVersionInfo.GetVersionInfo(updatePath);
                         _checkedUpdateVersion = new Version(info.FileVersion);
                         if (_checkedUpdateVersion <= ZalraDorUpdateChecker.CurrentProgramVersion)
                         {
                             try
                             {
-                                File.Delete(tmpchk);
+                                File.Delete(updatePath);
                             }
                             catch (Exception)
                             {

@@ -66,12 +66,12 @@ namespace App.Holders
 			lastSequenceId = Math.Max(101L, index.KeyCount + 1L);
 			// Non-syncable sections exist from the start. Syncable ones are created only when a
 			// track is subscribed into them.
-			TracksSectionType[] array = (TracksSectionType[])Enum.GetValues(typeof(TracksSectionType));
-			for (int i = 0; i < array.Length; i++)
+			TracksSectionType[] types = (TracksSectionType[])Enum.GetValues(typeof(TracksSectionType));
+			for (int i = 0; i < types.Length; i++)
 			{
-				if (!syncableSections.Contains(array[i]))
+				if (!syncableSections.Contains(types[i]))
 				{
-					GetOrCreateSection(array[i]);
+					GetOrCreateSection(types[i]);
 				}
 			}
 			Dictionary<long, ITrackInfo> dictionary = index.GetEntries();
@@ -678,7 +678,7 @@ namespace App.Holders
 			{
 				dictionary.Add(StringTable.Get(11025), sequenceId);
 			}
-			ulong num = 0uL;
+			ulong duration = 0uL;
 			if (info.TrackNumber > 0)
 			{
 				dictionary.Add(StringTable.Get(14917), info.TrackNumber);
@@ -686,7 +686,7 @@ namespace App.Holders
 			if (info.Duration > TimeSpan.Zero)
 			{
 				// Duration is sent in whole milliseconds, truncated; 2.5 s becomes 2500.
-				num = (ulong)info.Duration.TotalMilliseconds;
+				duration = (ulong)info.Duration.TotalMilliseconds;
 			}
 			if (info.TrackCount > 0)
 			{
@@ -745,9 +745,9 @@ namespace App.Holders
 				dictionary.Add(StringTable.Get(25809), true);
 				dictionary.Add(StringTable.Get(15029), true);
 				// Ringtone durations of 30000 ms or more are stored as 29978.
-				if (num >= 30000uL)
+				if (duration >= 30000uL)
 				{
-					num = 29978uL;
+					duration = 29978uL;
 				}
 				break;
 			case TracksSectionType.ItunesU:
@@ -774,9 +774,9 @@ namespace App.Holders
 				dictionary.Add(StringTable.Get(15029), false);
 				break;
 			}
-			if (num > 0)
+			if (duration > 0)
 			{
-				dictionary.Add(StringTable.Get(15157), num);
+				dictionary.Add(StringTable.Get(15157), duration);
 			}
 			if (flagged)
 			{
@@ -852,9 +852,9 @@ namespace App.Holders
 			return command;
 		}
 
-		private void OnTrackChanged(ITrack track, bool flag)
+		private void OnTrackChanged(ITrack track, bool success)
 		{
-			RaiseTrackChanged(track, flag);
+			RaiseTrackChanged(track, success);
 		}
 
 		private void OnTrackAdded(ITrack track)
@@ -877,12 +877,12 @@ namespace App.Holders
 
 		public event TypedHandler<MediaSyncSession, ITrack, bool> TrackChanged;
 
-		private void RaiseTrackChanged(ITrack track, bool flag)
+		private void RaiseTrackChanged(ITrack track, bool success)
 		{
 			TypedHandler<MediaSyncSession, ITrack, bool> handler = TrackChanged;
 			if (handler != null)
 			{
-				handler(this, track, flag);
+				handler(this, track, success);
 			}
 		}
 	}
