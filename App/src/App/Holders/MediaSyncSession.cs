@@ -52,14 +52,13 @@ namespace App.Holders
 		{
 			syncRoot = new object();
 			sections = new KeyedList<TrackSection>();
-			List<TracksSectionType> list = new List<TracksSectionType>();
-			list.Add(TracksSectionType.Book);
-			list.Add(TracksSectionType.ItunesU);
-			list.Add(TracksSectionType.Podcast);
-			list.Add(TracksSectionType.TVShow);
-			list.Add(TracksSectionType.VideoPodcast);
-			list.Add(TracksSectionType.VoiceMemo);
-			syncableSections = list;
+			syncableSections = new List<TracksSectionType>();
+			syncableSections.Add(TracksSectionType.Book);
+			syncableSections.Add(TracksSectionType.ItunesU);
+			syncableSections.Add(TracksSectionType.Podcast);
+			syncableSections.Add(TracksSectionType.TVShow);
+			syncableSections.Add(TracksSectionType.VideoPodcast);
+			syncableSections.Add(TracksSectionType.VoiceMemo);
 			entryIndex = index;
 			// Sequence ids start above both 101 and the index size. A KeyCount of 40 gives 101; a
 			// KeyCount of 250 gives 251.
@@ -74,8 +73,7 @@ namespace App.Holders
 					GetOrCreateSection(types[i]);
 				}
 			}
-			Dictionary<long, ITrackInfo> dictionary = index.GetEntries();
-			foreach (KeyValuePair<long, ITrackInfo> pair in dictionary)
+			foreach (KeyValuePair<long, ITrackInfo> pair in index.GetEntries())
 			{
 				// An entry that throws is skipped, so the remaining entries still load.
 				try
@@ -123,9 +121,8 @@ namespace App.Holders
 			TrackSection item;
 			if (!TryGetSection(type, out item))
 			{
-				TrackSection section = new TrackSection(type);
-				section.Owner = this;
-				item = section;
+				item = new TrackSection(type);
+				item.Owner = this;
 				sections.Add(item);
 			}
 			return item;
@@ -133,16 +130,15 @@ namespace App.Holders
 
 		private void OnTrackSectionChanged(ITrack track, TracksSectionType newType, TracksSectionType oldType)
 		{
-			TrackSection section = default(TrackSection);
+			TrackSection section;
 			if (TryGetSection(oldType, out section))
 			{
 				section.Unsubscribe(track);
 			}
 			if (!TryGetSection(newType, out section))
 			{
-				TrackSection created = new TrackSection(newType);
-				created.Owner = this;
-				section = created;
+				section = new TrackSection(newType);
+				section.Owner = this;
 				sections.Add(section);
 			}
 			section.Subscribe(track);
@@ -150,7 +146,6 @@ namespace App.Holders
 
 		internal override bool Unsubscribe(ITrack track)
 		{
-			bool result;
 			lock (tracks)
 			{
 				bool removed = base.Unsubscribe(track);
@@ -167,9 +162,8 @@ namespace App.Holders
 						section.Unsubscribe(track);
 					}
 				}
-				result = removed;
+				return removed;
 			}
-			return result;
 		}
 
 		public bool TryGetSection(TracksSectionType type, out TrackSection section)
@@ -389,13 +383,12 @@ namespace App.Holders
 							long? id = track.DatabaseId;
 							if (id.HasValue)
 							{
-								TrackRecord removal = new TrackRecord();
-								removal.Track = track;
-								removal.Id = id.Value;
-								removal.Kind = GetSectionKind(track.SectionType);
-								removal.SourcePath = track.DevicePath;
-								removal.Path = null;
-								record = removal;
+								record = new TrackRecord();
+								record.Track = track;
+								record.Id = id.Value;
+								record.Kind = GetSectionKind(track.SectionType);
+								record.SourcePath = track.DevicePath;
+								record.Path = null;
 								record.Command = BuildRemoveCommand(record.Id);
 							}
 							else
@@ -446,17 +439,16 @@ namespace App.Holders
 						// stays null and the queued add is kept as it was.
 						if (existing != null && track.PendingAdd)
 						{
-							TrackRecord copy = new TrackRecord();
-							copy.Attachment = existing.Attachment;
-							copy.SequenceId = existing.SequenceId;
-							copy.Kind = existing.Kind;
-							copy.SourcePath = existing.SourcePath;
-							copy.Id = existing.Id;
-							copy.Info = existing.Info;
-							copy.Command = null;
-							copy.Path = existing.Path;
-							copy.Track = existing.Track;
-							record = copy;
+							record = new TrackRecord();
+							record.Attachment = existing.Attachment;
+							record.SequenceId = existing.SequenceId;
+							record.Kind = existing.Kind;
+							record.SourcePath = existing.SourcePath;
+							record.Id = existing.Id;
+							record.Info = existing.Info;
+							record.Command = null;
+							record.Path = existing.Path;
+							record.Track = existing.Track;
 							TrackInfo changedInfo = track.GetChangedInfo();
 							track.CompleteUpdate(true);
 							if (changedInfo != null && record.Info != null)
@@ -474,14 +466,13 @@ namespace App.Holders
 								long? id = track.DatabaseId;
 								if (id.HasValue)
 								{
-									TrackRecord update = new TrackRecord();
-									update.Track = track;
-									update.Id = id.Value;
-									update.Kind = GetSectionKind(track.SectionType);
-									update.Info = changedInfo;
-									update.SourcePath = track.DevicePath;
-									update.Path = track.DevicePath;
-									record = update;
+									record = new TrackRecord();
+									record.Track = track;
+									record.Id = id.Value;
+									record.Kind = GetSectionKind(track.SectionType);
+									record.Info = changedInfo;
+									record.SourcePath = track.DevicePath;
+									record.Path = track.DevicePath;
 									record.Command = BuildUpdateCommand(record.Id, record.Info);
 								}
 								else
@@ -590,14 +581,13 @@ namespace App.Holders
 					}
 				}
 			}
-			TrackRecord result = new TrackRecord
+			newRecord = new TrackRecord
 			{
 				Id = id,
 				Path = path,
 				Kind = kind,
 				Info = info
 			};
-			newRecord = result;
 		}
 
 		/// <summary>
@@ -605,23 +595,17 @@ namespace App.Holders
 		/// </summary>
 		private SectionKind GetSectionKind(TracksSectionType type)
 		{
-			SectionKind result;
 			switch (type)
 			{
 			case TracksSectionType.Book:
-				result = SectionKind.Book;
-				break;
+				return SectionKind.Book;
 			case TracksSectionType.Ringtone:
-				result = SectionKind.Ringtone;
-				break;
+				return SectionKind.Ringtone;
 			case TracksSectionType.VoiceMemo:
-				result = SectionKind.VoiceMemo;
-				break;
+				return SectionKind.VoiceMemo;
 			default:
-				result = SectionKind.Media;
-				break;
+				return SectionKind.Media;
 			}
-			return result;
 		}
 
 		private Dictionary<string, object> BuildAddCommand(long id, TrackInfo info, long sequenceId, bool flagged)
@@ -793,9 +777,7 @@ namespace App.Holders
 			}
 			else
 			{
-				string key = StringTable.Get(16263);
-				int value = (info.Channels < 2) ? 302 : 301;
-				audio.Add(key, value);
+				audio.Add(StringTable.Get(16263), (info.Channels < 2) ? 302 : 301);
 			}
 			audio.Add(StringTable.Get(17192), info.SampleRate);
 			audio.Add(StringTable.Get(16311), info.BitRate);
@@ -814,16 +796,15 @@ namespace App.Holders
 			counters.Add(StringTable.Get(12142), 0);
 			counters.Add(StringTable.Get(12111), 0);
 			command.Add(StringTable.Get(25900), counters);
-			Dictionary<string, object> result = command;
 			if (info.Kind == TracksSectionType.Ringtone)
 			{
 				Dictionary<string, string> ringtone = new Dictionary<string, string>();
 				// BitConverter.ToString lists the id's bytes in machine byte order as
 				// hyphen-separated hex pairs, and the given separator string is removed from it.
 				ringtone.Add(StringTable.Get(25948), BitConverter.ToString(BitConverter.GetBytes(id)).Replace(StringTable.Get(6106), ""));
-				result.Add(StringTable.Get(25921), ringtone);
+				command.Add(StringTable.Get(25921), ringtone);
 			}
-			return result;
+			return command;
 		}
 
 		private Dictionary<string, object> BuildRemoveCommand(long id)
